@@ -781,7 +781,7 @@ namespace Resources
 		//' DESCRIPTION
 		//' How to get attribute change records of a row for viewing
 		//' -------------------------------------------------------------------------------------
-		private int GetChangesById(int Id)
+		public int GetChangesById(int Id)
 		{
 
 			thisSqlQuery = "Select tblRowChange.RowChangeId,\r\n";

@@ -98,11 +98,10 @@ namespace Resources
 						int tableLength = table.Length;
 						
 						// look for a table name replace, and replace this with the condition passed in
-						// peform this for each condition that was passed per-table
+						// The table is written once, replaced by the first condition that matches
+						// it, or unchanged when none does.
+						string tableText = table;
 						int numberOfTables = Conditions.GetUpperBound(0) + 1;
-						// A table is appended once per condition entry. With two conditions and no
-						// match it is written twice, and with one match it is written once
-						// replaced and once unchanged.
 						for (int j = 0; j < numberOfTables; j++)
 						{
 							// Conditions[j].table must not be null, or Length throws. The
@@ -119,14 +118,12 @@ namespace Resources
 								(tableLength > toReplaceLength && (table.ToLower().Substring(0, toReplaceLength + 1) == toReplaceLower + " ")))
 							
 							{
-								fromStatement += Conditions[j].condition + 
-									table.Substring(toReplaceLength, tableLength - toReplaceLength) + ",\r\n"; 
-							}
-							else
-							{
-								fromStatement += table + ",\r\n";
+								tableText = Conditions[j].condition + 
+									table.Substring(toReplaceLength, tableLength - toReplaceLength);
+								break;
 							}
 						}
+						fromStatement += tableText + ",\r\n";
 					}
 				}
 
@@ -135,7 +132,9 @@ namespace Resources
 				if(toBuildFrom[i].LeftJoinOnPrevious)
 				{
 					// A left-joined part writes its joins into the from clause as the "on"
-					// condition and not into the where clause.
+					// condition and not into the where clause. Its last table's comma goes first.
+					if(fromStatement.EndsWith(",\r\n"))
+						fromStatement = fromStatement.Substring(0, fromStatement.Length - ",\r\n".Length) + crLf;
 					fromStatement += "on \r\n";
 
 					// ok, this part will deal with the joins for a from string, which will be put into the where statement
