@@ -329,6 +329,9 @@ namespace SoldeVio
 		/// </summary>
 		private void frmEditMapping_Load(object sender, System.EventArgs e)
 		{
+			// Load runs again each time the form is shown again, so the lists are refilled.
+			cmbWebRoomTypes.Items.Clear();
+			lstZenletraRoomTypes.Items.Clear();
 			for (int iIndex = 0; iIndex < thisSetting.theseWebRoomTypes.Count;iIndex++)
 				{
 					cmbWebRoomTypes.Items.Add(((clsWebRoomType)thisSetting.theseWebRoomTypes[iIndex]).webRoomTypeName);
