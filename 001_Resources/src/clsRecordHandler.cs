@@ -19,13 +19,13 @@ namespace Resources
 			sqlServer = 2
 		}
 
-		public databaseType thisDbType;
+		private databaseType thisDbType;
 		public OdbcConnection dbConnection;
 		//' The user that noted changes are logged against
 		public int UserID = 0;
 		public int LastIdAdded = 0;
 		//' The rows read by the last GetRecords
-		public DataTable records = new DataTable();
+		private DataTable records = new DataTable();
 
 		public clsRecordHandler(databaseType typeOfDb, string connectionString)
 			: this(typeOfDb, new OdbcConnection(connectionString))

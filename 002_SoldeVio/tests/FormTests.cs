@@ -50,6 +50,53 @@ namespace SoldeVio.Tests
 			return items;
 		}
 
+		/// <summary>
+		/// A timer of its own drives the start: the first editor saves a change and asks for
+		/// another mapping, the second is closed.
+		/// </summary>
+		[Fact]
+		public void StartShowsTheSplashThenTheMappingEditorAgainOnRequest()
+		{
+			clsSetting setting = ZenletraFiles.Make("");
+			string version = null;
+			object[] roomTypes = null;
+			int shows = 0;
+			bool busy = false;
+			Timer driving = new Timer();
+			driving.Interval = 200;
+			driving.Tick += delegate
+			{
+				foreach (Form open in new FormCollectionCopy(Application.OpenForms))
+				{
+					if (open is SplashScreen)
+						version = Field<Label>(open, "lblVersion").Text;
+					if (open is frmEditMapping && open.Visible && !busy)
+					{
+						busy = true;
+						roomTypes = Items(Field<ListBox>(open, "lstZenletraRoomTypes"));
+						if (++shows == 1)
+						{
+							Field<ComboBox>(open, "cmbWebRoomTypes").SelectedIndex = 1;
+							Field<ListBox>(open, "lstZenletraRoomTypes").SelectedIndex = 0;
+							Field<Button>(open, "butAddToList1").PerformClick();
+							Field<Button>(open, "butSave").PerformClick();
+						}
+						else
+							open.Close();
+						busy = false;
+					}
+				}
+			};
+
+			driving.Start();
+			clsProgram.Main(new string[] { setting.settingFile });
+			driving.Dispose();
+
+			Assert.Equal("Version: " + clsBase.AppVersion(), version);
+			Assert.Equal(2, shows);
+			Assert.Equal(new object[] { "1: Alpha (A)", "2: Beta (B)" }, roomTypes);
+		}
+
 		[Fact]
 		public void MappingEditorAddsOrdersAndSavesTheMapping()
 		{
