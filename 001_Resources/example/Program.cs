@@ -17,25 +17,25 @@ namespace ResourcesExample
 
 		public override void LoadMainQuery()
 		{
-			MainQ.SelectColumns.Add("tblCountry.CountryId");
-			MainQ.SelectColumns.Add("tblCountry.CountryName");
-			MainQ.SelectColumns.Add("tblCountry.Archive");
-			MainQ.FromTables.Add("tblCountry");
+			this.MainQ.SelectColumns.Add("tblCountry.CountryId");
+			this.MainQ.SelectColumns.Add("tblCountry.CountryName");
+			this.MainQ.SelectColumns.Add("tblCountry.Archive");
+			this.MainQ.FromTables.Add("tblCountry");
 		}
 
 		public override void Initialise()
 		{
-			newDataToAdd = NewCountryTable();
-			dataToBeModified = NewCountryTable();
-			dataToBeModified.PrimaryKey = new DataColumn[] { dataToBeModified.Columns[thisPk] };
+			this.newDataToAdd = NewCountryTable();
+			this.dataToBeModified = NewCountryTable();
+			this.dataToBeModified.PrimaryKey = new DataColumn[] { this.dataToBeModified.Columns[this.thisPk] };
 			InitialiseAttributeChangeDataTable();
 			InitialiseWarningAndErrorTables();
 		}
 
 		private DataTable NewCountryTable()
 		{
-			DataTable countries = new DataTable(thisTable);
-			countries.Columns.Add(thisPk, typeof(int));
+			DataTable countries = new DataTable(this.thisTable);
+			countries.Columns.Add(this.thisPk, typeof(int));
 			countries.Columns.Add("CountryName", typeof(string));
 			countries.Columns.Add("Archive", typeof(int));
 			return countries;
@@ -44,13 +44,13 @@ namespace ResourcesExample
 		//' Stages a new country, its name proper-cased
 		public void AddCountry(string countryName)
 		{
-			DataRow row = newDataToAdd.NewRow();
+			DataRow row = this.newDataToAdd.NewRow();
 			row["CountryName"] = clsProperCaser.ProperCaseWithDefaults(countryName);
-			newDataToAdd.Rows.Add(row);
+			this.newDataToAdd.Rows.Add(row);
 		}
 	}
 
-	public class Program
+	public class clsProgram
 	{
 		//' Usage: ResourcesExample.exe "Driver={MariaDB Unicode};Server=localhost;Uid=...;Pwd=...;database=country_dbo"
 		public static int Main(string[] args)

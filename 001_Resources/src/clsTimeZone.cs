@@ -29,10 +29,10 @@ namespace Resources
 		private TimeZoneInfo FindZone(long osIndex, string regKey)
 		{
 			if (String.IsNullOrEmpty(regKey))
-				localRecords.GetRecords("Select TzName From tblTimeZone Where OsIndex = ?", osIndex);
+				this.localRecords.GetRecords("Select TzName From tblTimeZone Where OsIndex = ?", osIndex);
 			else
-				localRecords.GetRecords("Select TzName From tblTimeZone Where RegKey = ?", regKey);
-			return TimeZoneInfo.FindSystemTimeZoneById(localRecords.FieldByName(0, "TzName"));
+				this.localRecords.GetRecords("Select TzName From tblTimeZone Where RegKey = ?", regKey);
+			return TimeZoneInfo.FindSystemTimeZoneById(this.localRecords.FieldByName(0, "TzName"));
 		}
 	}
 }
