@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds everything and runs all tests. Starts MariaDB and loads 001_Resources/schema.sql
-# (as the database's root, so run it as root), and starts Xvfb on :99 when no display is set.
+# (as the database's root, so run it as root), and runs the tests under their own Xvfb (xvfb-run)
+# when no display is set.
 set -euo pipefail
 cd "$(dirname "$0")"
 
@@ -9,12 +10,8 @@ if ! mysqladmin ping --silent 2>/dev/null; then
 fi
 mysql < 001_Resources/schema.sql
 
-if [ -z "${DISPLAY:-}" ]; then
-	export DISPLAY=:99
-	if [ ! -e /tmp/.X11-unix/X99 ]; then
-		Xvfb :99 -screen 0 1024x768x24 >/dev/null 2>&1 &
-		for i in $(seq 50); do [ -e /tmp/.X11-unix/X99 ] && break; sleep 0.1; done
-	fi
+if [ -n "${DISPLAY:-}" ]; then
+	dotnet test Veldaria.sln
+else
+	xvfb-run -a -s "-screen 0 1024x768x24" dotnet test Veldaria.sln
 fi
-
-dotnet test Veldaria.sln
