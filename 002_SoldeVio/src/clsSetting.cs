@@ -271,18 +271,21 @@ namespace SoldeVio
 				clsDaysBetween fromEnd = daysBetween(entry.endDateValue, this.RefDate);
 				if (!fromStart.errDescription.success || !fromEnd.errDescription.success)
 					continue;
-				for (long day = Math.Max(0, toRefDate.daysBetween - fromStart.daysBetween); day <= Math.Min(numDays - 1, toRefDate.daysBetween - fromEnd.daysBetween); day++)
+				long firstDay = Math.Max(0, toRefDate.daysBetween - fromStart.daysBetween);
+				long lastDay = Math.Min(numDays - 1, toRefDate.daysBetween - fromEnd.daysBetween);
+				for (int room = 0; room < this.numRooms; room++)
 				{
-					for (int room = 0; room < this.numRooms; room++)
-					{
-						if (((clsZenletraRoomDataFile)this.roomData[room]).number == entry.room)
-							this.bookingsByRoomIndex[room, day] = (int)entry.bookingStatus;
-					}
-					if (entry.bookingStatus == clsBase.zenletraBookingType.bookedNotAllocated)
-					{
-						for (int roomType = 0; roomType < numRoomTypes && roomType < entry.roomTypesAffected.Length; roomType++)
-							this.availabilityAndOccupancy[roomType, day].available -= entry.roomTypesAffected[roomType];
-					}
+					if (((clsZenletraRoomDataFile)this.roomData[room]).number != entry.room)
+						continue;
+					for (long day = firstDay; day <= lastDay; day++)
+						this.bookingsByRoomIndex[room, day] = (int)entry.bookingStatus;
+				}
+				if (entry.bookingStatus != clsBase.zenletraBookingType.bookedNotAllocated)
+					continue;
+				for (long day = firstDay; day <= lastDay; day++)
+				{
+					for (int roomType = 0; roomType < numRoomTypes && roomType < entry.roomTypesAffected.Length; roomType++)
+						this.availabilityAndOccupancy[roomType, day].available -= entry.roomTypesAffected[roomType];
 				}
 			}
 
