@@ -1240,12 +1240,12 @@ namespace Resources
 			// Only the last "database=" is replaced, found case-insensitively on a lowered copy,
 			// while the front part is cut from the original string so the rest of the connection
 			// string keeps its case. Everything after the last "database=" is dropped, so any keys
-			// that follow it are lost. With no "database=" at all, LastIndexOf gives -1 and
-			// Substring throws.
+			// that follow it are lost. With no "database=" at all, as for a dsn that names its own
+			// database, the whole string is kept and the database is added at its end.
 			int stringPosition = newConnectionString.LastIndexOf("database=");
-			string frontConnectionString = thisConnectionString.Substring(0, stringPosition);
+			string frontConnectionString = stringPosition == -1 ? thisConnectionString.TrimEnd(';') + ";" : thisConnectionString.Substring(0, stringPosition);
 			// For example "dsn=x;database=country_dbo" becomes "dsn=x;database=timezoneinfo_dbo",
-			// keeping the same dsn.
+			// keeping the same dsn, and "dsn=x;uid=u" becomes "dsn=x;uid=u;database=timezoneinfo_dbo".
 			newConnectionString = frontConnectionString + "database=timezoneinfo_dbo";
 			return newConnectionString;
 		}

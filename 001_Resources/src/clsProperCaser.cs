@@ -254,9 +254,10 @@ namespace Resources
 
 			// Convert the whole string to lower case. Then look for words with a
 			//   regular expression, and call out to HandleSingleWord routine for each match.
+			//   A possessive "'s" is a word of its own, so it stays in lower case.
 
 			string working = 
-				Regex.Replace(original.ToLower(),"\\b(\\w+)\\b",
+				Regex.Replace(original.ToLower(),"\\b(\\w+|'s)\\b",
 				new MatchEvaluator(HandleSingleWord));
 
 			// While we've lower- and upper-cased the words as appropriate, the first character

@@ -81,7 +81,7 @@ namespace Resources
 					// Strips the trailing ",\r\n" left by the previous part's last table so the
 					// join keyword follows the table name directly. When no table has been written
 					// yet, fromStatement is only "From\r\n" and nothing is stripped.
-					if(pos > ",\r\n".Length)
+					if(pos > "From\r\n".Length)
 					{
 						fromStatement = fromStatement.Substring(0,fromStatement.Length - ",\r\n".Length) + crLf;
 						fromStatement += "Left Outer Join\r\n";

@@ -32,6 +32,18 @@ namespace Resources.Tests
 		}
 
 		[Fact]
+		public void ALeftJoinedFirstPartKeepsTheFromKeyword()
+		{
+			clsQueryPart part = Part("tblA.Name", "tblA", "");
+			part.LeftJoinOnPrevious = true;
+
+			string sql = new clsQueryBuilder().BuildSqlStatement(new clsQueryPart[] { part });
+
+			Assert.StartsWith("Select\r\ntblA.Name\r\nFrom\r\ntblA", sql);
+			Assert.DoesNotContain("Join", sql);
+		}
+
+		[Fact]
 		public void OrderByKeepsOnlySelectedColumns()
 		{
 			clsGeneralBase record = new clsGeneralBase();
@@ -48,6 +60,7 @@ namespace Resources.Tests
 		public void ProperCaseKeepsTheExceptionWords()
 		{
 			Assert.Equal("The McDonald of NCR and O'Brien", clsProperCaser.ProperCaseWithDefaults("THE MCDONALD OF ncr AND o'brien"));
+			Assert.Equal("John's House of O'Sullivan", clsProperCaser.ProperCaseWithDefaults("JOHN'S HOUSE OF o'sullivan"));
 			Assert.Equal("Of The 3m", new clsProperCaser(false).ProperCase("of the 3M"));
 			Assert.Equal("", clsProperCaser.ProperCaseWithDefaults(null));
 		}

@@ -187,6 +187,8 @@ namespace Resources.Tests
 			clsGeneralBase record = new clsGeneralBase();
 			record.thisConnectionString = "DSN=Country;Database=country_dbo";
 			Assert.Equal("DSN=Country;database=timezoneinfo_dbo", record.TimeZoneConnectionString());
+			record.thisConnectionString = "DSN=Country;UID=veldaria";
+			Assert.Equal("DSN=Country;UID=veldaria;database=timezoneinfo_dbo", record.TimeZoneConnectionString());
 		}
 	}
 }
