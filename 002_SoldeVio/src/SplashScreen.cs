@@ -29,9 +29,9 @@ namespace SoldeVio
 			// Setup the timer to close the form automatically
 
 			waiter = new System.Timers.Timer(waitInterval);
-			// System.Timers.Timer raises Elapsed on a thread-pool thread. With AutoReset left at
-			// its default of true, it keeps firing every waitInterval milliseconds, so
-			// CloseSplashScreen can run after the form is gone.
+			// System.Timers.Timer raises Elapsed on a thread-pool thread. It fires once, since
+			// the form only needs closing once.
+			waiter.AutoReset = false;
 			waiter.Elapsed += new System.Timers.ElapsedEventHandler(waiter_Elapsed);
 		}
 

@@ -322,6 +322,22 @@ namespace SoldeVio
 		}
 
 		/// <summary>
+		/// The groups hold roomTypeIds, as Save stores them. This finds the type with that id and
+		/// yields its display string, or "" when no type has the id, and callers leave it out.
+		/// </summary>
+		private string GetRoomTypeNameFromId(int id)
+		{
+			for (int index = 0; index < thisSetting.theseZenletraRoomTypes.Count; index++)
+			{
+				if (((clsZenletraRoomType)thisSetting.theseZenletraRoomTypes[index]).roomTypeId == id)
+				{
+					return GetRoomTypeNameFromIndex(index);
+				}
+			}
+			return "";
+		}
+
+		/// <summary>
 		/// Web room types are added in collection order with none skipped, so the combo's
 		/// SelectedIndex is also the index into theseWebRoomTypes. The room type list skips
 		/// zero-room types, so its positions do not match the collection, and ids are read from the
@@ -362,17 +378,17 @@ namespace SoldeVio
 			int iVeldaRiaelect = cmbWebRoomTypes.SelectedIndex;
 			if(iVeldaRiaelect > -1)
 			{
-				foreach (int index in ((clsWebRoomType)thisSetting.theseWebRoomTypes[iVeldaRiaelect]).ZenletraRoomTypesMappedToGroup1)
+				foreach (int id in ((clsWebRoomType)thisSetting.theseWebRoomTypes[iVeldaRiaelect]).ZenletraRoomTypesMappedToGroup1)
 				{
-					string ZENLETRARoomTypeName = GetRoomTypeNameFromIndex(index);
+					string ZENLETRARoomTypeName = GetRoomTypeNameFromId(id);
 					if (ZENLETRARoomTypeName != "")
 					{
 						lstFirstZenletraRooms.Items.Add(ZENLETRARoomTypeName);
 					}
 				}
-				foreach (int index in ((clsWebRoomType)thisSetting.theseWebRoomTypes[iVeldaRiaelect]).ZenletraRoomTypesMappedToGroup2)
+				foreach (int id in ((clsWebRoomType)thisSetting.theseWebRoomTypes[iVeldaRiaelect]).ZenletraRoomTypesMappedToGroup2)
 				{
-					string ZENLETRARoomTypeName = GetRoomTypeNameFromIndex(index);
+					string ZENLETRARoomTypeName = GetRoomTypeNameFromId(id);
 					if (ZENLETRARoomTypeName != "")
 					{
 						lstSecondZenletraRooms.Items.Add(ZENLETRARoomTypeName);
@@ -463,6 +479,7 @@ namespace SoldeVio
 					if(bFound == false)
 					{
 						lstFirstZenletraRooms.Items.Add(strZenletraRoomName);
+						unsavedChange = true;
 						butSave.Enabled = true;
 					}
 					else
@@ -493,6 +510,7 @@ namespace SoldeVio
 					if(bFound == false)
 					{
 						lstSecondZenletraRooms.Items.Add(strZenletraRoomName);
+						unsavedChange = true;
 						butSave.Enabled = true;
 					}
 					else
@@ -523,6 +541,7 @@ namespace SoldeVio
 					lstFirstZenletraRooms.Items.RemoveAt(lstFirstZenletraRooms.SelectedIndex);
 					lstFirstZenletraRooms.Items.Insert(iMoveDown, strZenletraRoomName);
 					lstFirstZenletraRooms.SelectedIndex = iMoveDown;
+					unsavedChange = true;
 					butSave.Enabled = true;
 				}
 			}
@@ -547,6 +566,7 @@ namespace SoldeVio
 					lstSecondZenletraRooms.Items.RemoveAt(lstSecondZenletraRooms.SelectedIndex);
 					lstSecondZenletraRooms.Items.Insert(iMoveDown, strZenletraRoomName);
 					lstSecondZenletraRooms.SelectedIndex = iMoveDown;
+					unsavedChange = true;
 					butSave.Enabled = true;
 				}
 			}
@@ -573,6 +593,7 @@ namespace SoldeVio
 					lstFirstZenletraRooms.Items.RemoveAt(lstFirstZenletraRooms.SelectedIndex);
 					lstFirstZenletraRooms.Items.Insert(iMoveDown, strZenletraRoomName);
 					lstFirstZenletraRooms.SelectedIndex = iMoveDown;
+					unsavedChange = true;
 					butSave.Enabled = true;
 				}
 			}
@@ -597,6 +618,7 @@ namespace SoldeVio
 					lstSecondZenletraRooms.Items.RemoveAt(lstSecondZenletraRooms.SelectedIndex);
 					lstSecondZenletraRooms.Items.Insert(iMoveDown, strZenletraRoomName);
 					lstSecondZenletraRooms.SelectedIndex = iMoveDown;
+					unsavedChange = true;
 					butSave.Enabled = true;
 				}
 			}

@@ -109,6 +109,10 @@ namespace SoldeVio.Tests
 				ListBox group1 = Field<ListBox>(form, "lstFirstZenletraRooms");
 				Assert.Equal(new object[] { "1: Alpha (A)", "2: Beta (B)" }, Items(roomTypes));
 
+				// Suite's group 1 holds ids 1, 3 (no rooms) and 9 (no such type)
+				Field<ComboBox>(form, "cmbWebRoomTypes").SelectedIndex = 0;
+				Assert.Equal(new object[] { "1: Alpha (A)" }, Items(group1));
+
 				Field<ComboBox>(form, "cmbWebRoomTypes").SelectedIndex = 1;
 				Assert.Equal(new object[] { "2: Beta (B)" }, Items(group1));
 				Assert.Equal(new object[] { "1: Alpha (A)" }, Items(Field<ListBox>(form, "lstSecondZenletraRooms")));
@@ -117,10 +121,13 @@ namespace SoldeVio.Tests
 				Field<Button>(form, "butAddToList1").PerformClick();
 				Field<Button>(form, "butAddToList1").PerformClick();
 				Assert.Equal(new object[] { "2: Beta (B)", "1: Alpha (A)" }, Items(group1));
+				Assert.True(form.unsavedChange);
+				form.unsavedChange = false;
 				group1.SelectedIndex = 1;
 				Field<Button>(form, "butDownList1").PerformClick();
 				Field<Button>(form, "butUpList1").PerformClick();
 				Assert.Equal(new object[] { "1: Alpha (A)", "2: Beta (B)" }, Items(group1));
+				Assert.True(form.unsavedChange);
 
 				Field<Button>(form, "butSave").PerformClick();
 
